@@ -2,6 +2,11 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 
+public enum Platform
+{
+	IOS,
+	Android
+}
 	
 [System.Serializable]
 public class AppConfig
