@@ -56,7 +56,7 @@ public class ESXMLSerializer
 		// not an error.
 		if (ES2.Exists (fileName, LocalSaveConfig.ES2Config) == false) 
 			{
-				Debug .LogWarning("Deserialize - Do not have the file: "+LocalSaveConfig.GetSavePath(fileName));
+				Debug .LogWarning("Deserialize - Do not have the file: "+fileName);
 				return default(T);
 			}
 		

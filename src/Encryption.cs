@@ -96,9 +96,8 @@ public class Encryption {
 		byte[] bytearrayinput = new byte[fsInput.Length];
 		fsInput.Read(bytearrayinput, 0, bytearrayinput.Length);
 		
-		cryptostream.Write (bytearrayinput, 0, bytearrayinput.Length);
-		
 		IAsyncResult r = cryptostream.BeginWrite(bytearrayinput, 0, bytearrayinput.Length, null, null);
+		cryptostream.EndWrite(r);
 		
 		cryptostream.Close ();
 		fsInput.Close();
@@ -129,6 +128,7 @@ public class Encryption {
 		// raw bytes. A wrong password or corrupt input normally fails at the padding check with a
 		// CryptographicException.
 		fsDecrypted.Write(new StreamReader(cryptostreamDecr).ReadToEnd());
+		cryptostreamDecr.Close();
 		fsDecrypted.Flush();
 		fsDecrypted.Close();
 	}
@@ -175,7 +175,7 @@ public class Encryption {
 		
 		while (write.IsCompleted == false)
 		{
-			Debug.Log (csEncrypt.Position + " " + csEncrypt.Length);
+			Debug.Log (msEncrypt.Position + " " + msEncrypt.Length);
 			yield return null;
 		}
 		
