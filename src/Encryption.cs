@@ -123,11 +123,10 @@ public class Encryption {
 		                                                 decryptor,
 		                                                 CryptoStreamMode.Read);
 		
-		StreamWriter fsDecrypted = new StreamWriter(sOutputFilename);
-		// The decrypted bytes pass through StreamReader, so the output is written as text, not as
-		// raw bytes. A wrong password or corrupt input normally fails at the padding check with a
-		// CryptographicException.
-		fsDecrypted.Write(new StreamReader(cryptostreamDecr).ReadToEnd());
+		FileStream fsDecrypted = new FileStream(sOutputFilename, FileMode.Create, FileAccess.Write);
+		// The decrypted bytes are copied as they are. A wrong password or corrupt input normally
+		// fails at the padding check with a CryptographicException.
+		cryptostreamDecr.CopyTo(fsDecrypted);
 		cryptostreamDecr.Close();
 		fsDecrypted.Flush();
 		fsDecrypted.Close();
@@ -214,7 +213,7 @@ public class Encryption {
 	
 	/// <summary>
 	/// Reports through static fields: DecryptingFromMemory is true while it runs, and
-	/// DecryptFromMemoryAsyncResult stays null until the read finishes. An overlapping call
+	/// DecryptFromMemoryAsyncResult stays null until the read succeeds. An overlapping call
 	/// overwrites csDecrypt and fromEncrypt.
 	/// </summary>
 	public static IEnumerator DecryptFromMemoryAsync (byte[] encryptedFile)
@@ -243,9 +242,9 @@ public class Encryption {
 		{
 			yield return null;
 		}
-		DecryptFromMemoryAsyncResult = fromEncrypt;
-		
 		DecryptingFromMemory = false;
+		csDecrypt.EndRead(read);
+		DecryptFromMemoryAsyncResult = fromEncrypt;
 	}
 	
 	/// <summary>

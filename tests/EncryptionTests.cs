@@ -42,6 +42,12 @@ public class EncryptionTests
 			Encryption.DecryptFile(encrypted, back);
 			Assert.Equal(text, File.ReadAllText(back));
 		}
+
+		byte[] binary = { 0xff, 0x00, 0x80, 0xfe, 0xc3 };
+		File.WriteAllBytes(input, binary);
+		Encryption.EncryptFile(input, encrypted, null);
+		Encryption.DecryptFile(encrypted, back);
+		Assert.Equal(binary, File.ReadAllBytes(back));
 	}
 
 	[Fact]
@@ -71,6 +77,9 @@ public class EncryptionTests
 		try
 		{
 			Assert.Throws<CryptographicException>(() => Encryption.DecryptFromMemory(encrypted));
+			Assert.Throws<CryptographicException>(() => RunToEnd(Encryption.DecryptFromMemoryAsync(encrypted)));
+			Assert.False(Encryption.DecryptingFromMemory);
+			Assert.Null(Encryption.DecryptFromMemoryAsyncResult);
 		}
 		finally
 		{
