@@ -11,31 +11,28 @@ public static class TimeUtils {
 		int m,s;
 		long mili=0;
 		
-		string s1="";
-		m=(int)Mathf.Floor((float)(milliSeconds/minMilliSeconds));
-		s=(int)Mathf.Floor((float)((milliSeconds%minMilliSeconds)/secMilliSeconds));
-		mili=(int)Mathf.Floor((float)((milliSeconds%minMilliSeconds)%secMilliSeconds));
+		m=(int)Mathf.Floor(milliSeconds/minMilliSeconds);
+		s=(int)Mathf.Floor((milliSeconds%minMilliSeconds)/secMilliSeconds);
+		mili=(int)Mathf.Floor((milliSeconds%minMilliSeconds)%secMilliSeconds);
 		
 		// The "##" format prints nothing for zero, so 61500 gives "1:1:500" and 0 gives "::".
-		s1= m.ToString("##")+":"+s.ToString("##")+":"+mili.ToString("##");
-		return s1;
+		return m.ToString("##")+":"+s.ToString("##")+":"+mili.ToString("##");
 	}
 	
 	public static string ConvertTimeToMinsSec(int sec) {
-		int mins = (int) (Mathf.Floor ((float)sec / (float)minToSeconds));
-		int secs = (int) (Mathf.Floor ((float)(sec % (float)minToSeconds)));
+		int mins = (int) (Mathf.Floor ((float)sec / minToSeconds));
+		int secs = (int) (Mathf.Floor (sec % (float)minToSeconds));
 		
 		// For 125 this gives "2min(s)5sec(s)"; for 60 it gives "1min(s)sec(s)". A negative
 		// remainder is clamped to zero seconds.
-		string s1=(mins > 0 ? mins.ToString("##") + "min(s)" : string.Empty) + Mathf.Max(secs, 0).ToString("##") + "sec(s)";
-		return s1;
+		return (mins > 0 ? mins.ToString("##") + "min(s)" : string.Empty) + Mathf.Max(secs, 0).ToString("##") + "sec(s)";
 	}
 
 	public static int ConvertTimeToMins(int sec) {
-		return (int) (Mathf.Floor ((float)sec / (float)minToSeconds));
+		return (int) (Mathf.Floor ((float)sec / minToSeconds));
 	}
 
 	public static int ConvertTimeToSec(int sec) {
-		return (int) (Mathf.Floor ((float)(sec % (float)minToSeconds)));
+		return (int) (Mathf.Floor (sec % (float)minToSeconds));
 	}
 }
