@@ -43,7 +43,6 @@ public class TextUtils
 		}
 		
 		// Unescaping runs before the split, so an encoded comma also separates items.
-		string [] text = Uri.UnescapeDataString(compactForm).Split(new char[] { ',' }); 
-		return new List<string>(text);
+		return new List<string>(Uri.UnescapeDataString(compactForm).Split(new char[] { ',' }));
 	}
 }
