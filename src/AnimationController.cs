@@ -23,14 +23,14 @@ public class AnimationController : MonoBehaviour {
 		this.findAnimationObjs ();
 	}
 
-	public void crossFade(string ac) {
+	public void crossFade(string animationName) {
 		if (this.animations != null)
 		{
 			for(int i=0 ; i<this.animations.Length ; i++) {
-				// Objects without a state named ac are skipped, so one name can fade only the
-				// objects that have it.
-				if(this.animations[i] != null && this.animations[i][ac] != null) {
-					this.animations[i].CrossFade(ac);
+				// Objects without a state named animationName are skipped, so one name can fade only
+				// the objects that have it.
+				if(this.animations[i] != null && this.animations[i][animationName] != null) {
+					this.animations[i].CrossFade(animationName);
 				}
 			}
 		}
